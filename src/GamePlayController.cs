@@ -25,9 +25,10 @@ public class GamePlayController : MonoBehaviour
 
 
 
-		// The last active jeep becomes Player; with none active, Player keeps its inspector value.
+		// Only the taxi chosen on the selection screen is shown, and it becomes Player.
 		for (int i = 0; i < jeeps.Length; i++)
 		{
+			jeeps [i].SetActive (i == PlayerPrefs.GetInt ("SelectedTaxiNo"));
 			if (jeeps [i].gameObject.activeSelf) {
 				Player = jeeps [i].transform.gameObject;
 			}

@@ -122,7 +122,7 @@ public class TaxSelectionUI: MonoBehaviour
     public void NextButtonOnClick()
     {
         int PreviousTaxi=PlayerPrefs.GetInt("SelectedTaxiNo");
-        // The choice is saved before the scene load so LevelSelection can read it.
+        // The choice is saved before the scene load so GamePlayController can read it.
         PlayerPrefs.SetInt("SelectedTaxiNo",CurrentlyActiveCarN0);
         AdManager.Instance.ShowAdMobInterstitial();
         Application.LoadLevel("LevelSelection");
