@@ -74,8 +74,10 @@ public class JobTests
 		Assert.Contains("AppLovin ShowRewardedInterstitial", Run("click AdManager.showApplovinRewardedVideo"));
 		// A reloaded splash brings a second copy, which destroys itself.
 		SceneManager.LoadScene("Splash");
-		Run(ToCars);
+		Run("wait 0.02");
 		Assert.Same(ads, Engine.Objects.SelectMany(g => g.GetComponents<AdManager>()).Single());
+		Run(ToCars);
+		Assert.Same(ads, Find<AdManager>());
 		Assert.Same(ads, AdManager.Instance);
 	}
 
