@@ -37,8 +37,10 @@ namespace UnityEngine
 		/// <summary>Every object gone, kept ones too; PlayerPrefs empty; timeScale 1.</summary>
 		public static void Reset()
 		{
-			foreach (var g in Objects)
-				g.components.ForEach(c => c.destroyed = g.destroyed = true);
+			foreach (var g in Objects) {
+				g.destroyed = true;
+				g.components.ForEach(c => c.destroyed = true);
+			}
 			Objects.Clear();
 			tasks.Clear();
 			Prefs.Clear();
