@@ -26,8 +26,11 @@ public static class Host
 			for (int f = (int)Math.Round(seconds * 60); f > 0; f--)
 				Engine.Frame();
 			return;
+		case "key" when Enum.TryParse<KeyCode>(arg, out var key):
+			Engine.Press(key);
+			Engine.Frame();
+			return;
 		case "click" when Click(arg, words.Skip(2).ToArray()):
-		case "key" when Enum.TryParse<KeyCode>(arg, out var key) && Press(key):
 		case "trigger" or "collide" when Touch(words[0], arg):
 			Engine.Frame();
 			return;
@@ -53,12 +56,6 @@ public static class Host
 		if (rest.Length == 0)
 			return Engine.Call(behaviour, parts[1]);
 		return int.TryParse(rest[0], out var n) && Engine.Call(behaviour, parts[1], n);
-	}
-
-	static bool Press(KeyCode key)
-	{
-		Engine.Press(key);
-		return true;
 	}
 
 	/// <summary>The physics engine's part: an object with that tag touches the driven car.</summary>
