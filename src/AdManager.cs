@@ -19,13 +19,14 @@ public class AdManager : MonoBehaviour {
 		{
 			if(instance == null)
 			{
-				instance = new AdManager();
+				return FindObjectOfType<AdManager>();
 			}
 			return instance;
 		}
 	}
 
 	private static AdManager instance = null;
+	private bool bannerDestroyed;
 
 	void Awake()
 	{
@@ -43,12 +44,14 @@ public class AdManager : MonoBehaviour {
 
 
 		RegisterAdMobEvents ();
-		// The first instance is kept and survives scene changes; any later copy destroys its
-		// GameObject.
+		// The first instance is kept and survives scene changes; any later copy destroys its ads
+		// and its GameObject.
 		if (instance == null) {
 			instance = this;
 			DontDestroyOnLoad (this);
 		} else if (this != instance) {
+			bannerView.Destroy ();
+			interstitial.Destroy ();
 			Destroy (gameObject);
 			return;
 		}
@@ -65,11 +68,13 @@ public class AdManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// k indexes Admobeinter and must be within its length. Each call replaces the interstitial, so
-	/// handlers on the old one do not carry over.
+	/// k indexes Admobeinter and must be within its length. Each call destroys and replaces the
+	/// interstitial, so handlers on the old one do not carry over.
 	/// </summary>
 	public void LoadInterstial(int k)
 	{
+		if (interstitial != null)
+			interstitial.Destroy ();
 		interstitial = new InterstitialAd (Admobeinter[k]);
 		AdRequest request = new AdRequest.Builder ().Build ();
 		interstitial.LoadAd (request);
@@ -98,6 +103,11 @@ public class AdManager : MonoBehaviour {
 	{
 
 		//SHOW THE BANNER
+		if (bannerDestroyed) {
+			bannerView = new BannerView(adMobBannerId, AdSize.Banner, AdPosition.Top);
+			bannerView.LoadAd (new AdRequest.Builder().Build());
+			bannerDestroyed = false;
+		}
 		bannerView.Show();
 
 	}
@@ -107,8 +117,9 @@ public class AdManager : MonoBehaviour {
 
 		//HIDE THE BANNER
 		bannerView.Hide ();
-		// The banner is destroyed, not just hidden; only Awake builds a new one.
+		// The banner is destroyed, not just hidden; ShowAdMobBanner builds a new one.
 		bannerView.Destroy();
+		bannerDestroyed = true;
 	}
 
 

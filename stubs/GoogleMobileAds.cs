@@ -22,11 +22,23 @@ namespace GoogleMobileAds.Api
 	{
 		public event EventHandler<EventArgs> AdLoaded, AdFailedToLoad, AdOpened, AdClosing, AdClosed, AdLeftApplication;
 		protected readonly string id;
-		protected bool loaded;
+		protected bool loaded, destroyed;
 
 		protected AdBase(string id) => this.id = id;
 
-		protected void Say(string what) => Debug.Log(GetType().Name + " " + id + ": " + what);
+		/// <summary>A destroyed ad says and does nothing.</summary>
+		protected void Say(string what)
+		{
+			if (!destroyed)
+				Debug.Log(GetType().Name + " " + id + ": " + what);
+		}
+
+		public void Destroy()
+		{
+			Say("destroy");
+			destroyed = true;
+			loaded = false;
+		}
 
 		public void LoadAd(AdRequest request)
 		{
@@ -49,7 +61,6 @@ namespace GoogleMobileAds.Api
 		public BannerView(string adUnitId, AdSize adSize, AdPosition position) : base(adUnitId) { }
 		public void Show() => Say("show");
 		public void Hide() => Say("hide");
-		public void Destroy() => Say("destroy");
 	}
 
 	public class InterstitialAd : AdBase

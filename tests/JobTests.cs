@@ -61,6 +61,7 @@ public class JobTests
 	[Fact]
 	public void Ads_manager_is_kept_alone_shows_or_reloads_the_interstitial_and_reports_events()
 	{
+		_ = AdManager.Instance; // read before any AdManager has woken
 		Assert.Contains("AppLovin InitializeSdk", Run("wait 3"));
 		var ads = Find<AdManager>();
 		var shown = Run("click AdManager.ShowAdMobInterstitial");
@@ -70,11 +71,12 @@ public class JobTests
 		Assert.DoesNotContain(": show", reloaded);
 		Assert.Contains("InterstitialAd interstitial-id: load", reloaded);
 		Assert.Contains("BannerView banner-id: destroy", Run("click AdManager.HideAdMobBanner"));
+		Assert.Contains("BannerView banner-id: show", Run("click AdManager.ShowAdMobBanner"));
 		Assert.Contains("AppLovin ShowInterstitial", Run("click AdManager.showApplovin"));
 		Assert.Contains("AppLovin ShowRewardedInterstitial", Run("click AdManager.showApplovinRewardedVideo"));
-		// A reloaded splash brings a second copy, which destroys itself.
+		// A reloaded splash brings a second copy, which destroys its banner and itself.
 		SceneManager.LoadScene("Splash");
-		Run("wait 0.02");
+		Assert.Contains("BannerView banner-id: destroy", Run("wait 0.02"));
 		Assert.Same(ads, Engine.Objects.SelectMany(g => g.GetComponents<AdManager>()).Single());
 		Run(ToCars);
 		Assert.Same(ads, Find<AdManager>());
