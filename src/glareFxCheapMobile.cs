@@ -44,10 +44,14 @@ public class glareFxCheapMobile : MonoBehaviour
     }
 
     /// <summary>
-    /// After this, blurMaterial builds a fresh material on its next access.
+    /// After this, GetMaterial and blurMaterial build fresh materials on their next access.
     /// </summary>
     protected void OnDisable()
     {
+        if (rbMaterial)
+        {
+            DestroyImmediate(rbMaterial);
+        }
         if (m_BlurMaterial)
         {
             DestroyImmediate(m_BlurMaterial);
