@@ -26,7 +26,7 @@ namespace GoogleMobileAds.Api
 
 		protected AdBase(string id) => this.id = id;
 
-		/// <summary>A destroyed ad says and does nothing.</summary>
+		/// <summary>A destroyed ad prints nothing, and Show finds it not loaded.</summary>
 		protected void Say(string what)
 		{
 			if (!destroyed)
