@@ -29,18 +29,18 @@ public class SelectionUI : MonoBehaviour {
 	void Start () {
 	
 		LockedDialouge.SetActive (false);
-		// i is the count and len the index; e.g. UnLocked 3 hides the locks on levels 0 to 2.
-		for (int i = LockedObjects.Length, len = 0; len < i; len++) 
+		// UnLocked 3 hides the locks on levels 0 to 2.
+		for (int len = LockedObjects.Length, i = 0; i < len; i++) 
 		{
 
-			LockedObjects [len].SetActive (true);
-			if (len < UnLockedLev) {
-				LockedObjects[len].SetActive (false);
+			LockedObjects [i].SetActive (true);
+			if (i < UnLockedLev) {
+				LockedObjects[i].SetActive (false);
 			}
 
-			else if (len >= UnLockedLev)
+			else if (i >= UnLockedLev)
 			{
-				LockedObjects[len].SetActive (true);
+				LockedObjects[i].SetActive (true);
 			}
 		}
 	}
@@ -50,16 +50,16 @@ public class SelectionUI : MonoBehaviour {
 	
 	}
 
-	public void LevelSeletedButtonPressed(int a)
+	public void LevelSeletedButtonPressed(int level)
 	{
 
 		
-		// a is a zero-based level index; it is saved for GamePlayController to read in the next
+		// level is a zero-based index; it is saved for GamePlayController to read in the next
 		// scene.
-		if (a < UnLockedLev) {
+		if (level < UnLockedLev) {
 			Time.timeScale = 1;
 			LockedDialouge.SetActive (false);
-			PlayerPrefs.SetInt ("LevelNo", a);
+			PlayerPrefs.SetInt ("LevelNo", level);
 			SceneManager.LoadScene("LoadingScene2");	
 			// Still runs because LoadScene completes on the next frame.
 			AdManager.Instance.ShowAdMobInterstitial();
