@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class TaxSelectionUI: MonoBehaviour
 {
     public GameObject[] Taxies,TaxiInfo;
-    int NextTaxiNo,LastTaxiNo,CurrentlyActiveCarN0;
+    int NextTaxiNo,LastTaxiNo,CurrentlyActiveCarNo;
     public GameObject LoadingScreen;
     public Text EarnedCoinsText;
     public GameObject[] CoinsForPurchasingVechicles;
@@ -60,7 +60,7 @@ public class TaxSelectionUI: MonoBehaviour
     public void RightButtonOnClick()
     {        
         VechiclesLockUnlockHandle();
-        NextTaxiNo= CurrentlyActiveCarN0+1;
+        NextTaxiNo= CurrentlyActiveCarNo+1;
         if(NextTaxiNo > 2)
         {
             NextTaxiNo=2;
@@ -73,8 +73,8 @@ public class TaxSelectionUI: MonoBehaviour
             {
                 Taxies[i].SetActive(true);
                 TaxiInfo[i].SetActive(true);
-                CurrentlyActiveCarN0=i;
-                MonoBehaviour.print("CurrentlyActiveCarN0"+CurrentlyActiveCarN0);
+                CurrentlyActiveCarNo=i;
+                MonoBehaviour.print("CurrentlyActiveCarNo"+CurrentlyActiveCarNo);
             }
             else
             {
@@ -89,7 +89,7 @@ public class TaxSelectionUI: MonoBehaviour
     public void LeftButtonOnClick()
     {
         VechiclesLockUnlockHandle();
-        LastTaxiNo=CurrentlyActiveCarN0-1;
+        LastTaxiNo=CurrentlyActiveCarNo-1;
         if(LastTaxiNo<0)
         {
             LastTaxiNo=0;
@@ -100,8 +100,8 @@ public class TaxSelectionUI: MonoBehaviour
             {
                 Taxies[i].SetActive(true);
                 TaxiInfo[i].SetActive(true);
-                CurrentlyActiveCarN0=i;
-                MonoBehaviour.print("CurrentlyActiveCarN0"+CurrentlyActiveCarN0);
+                CurrentlyActiveCarNo=i;
+                MonoBehaviour.print("CurrentlyActiveCarNo"+CurrentlyActiveCarNo);
             }
             else
             {
@@ -123,7 +123,7 @@ public class TaxSelectionUI: MonoBehaviour
     {
         int PreviousTaxi=PlayerPrefs.GetInt("SelectedTaxiNo");
         // The choice is saved before the scene load so GamePlayController can read it.
-        PlayerPrefs.SetInt("SelectedTaxiNo",CurrentlyActiveCarN0);
+        PlayerPrefs.SetInt("SelectedTaxiNo",CurrentlyActiveCarNo);
         AdManager.Instance.ShowAdMobInterstitial();
         Application.LoadLevel("LevelSelection");
      }
@@ -131,23 +131,23 @@ public class TaxSelectionUI: MonoBehaviour
     {
         // coinsReqToBuy needs an entry for every reachable car index. With 2000 coins and a price
         // of 1500, 500 remain and are saved.
-        if (totalCoins >= coinsReqToBuy[CurrentlyActiveCarN0])
+        if (totalCoins >= coinsReqToBuy[CurrentlyActiveCarNo])
         {
-            totalCoins = totalCoins - coinsReqToBuy[CurrentlyActiveCarN0];
+            totalCoins = totalCoins - coinsReqToBuy[CurrentlyActiveCarNo];
             PlayerPrefs.SetInt("TotalCoinsEarned", totalCoins);
             EarnedCoinsText.text = PlayerPrefs.GetInt("TotalCoinsEarned").ToString();
-            PlayerPrefs.SetInt("SelectedTaxiNo", CurrentlyActiveCarN0);
+            PlayerPrefs.SetInt("SelectedTaxiNo", CurrentlyActiveCarNo);
             BuyButton.SetActive(false);
             NextButton.SetActive(true);
             
-            if (CurrentlyActiveCarN0 == 1)
+            if (CurrentlyActiveCarNo == 1)
             {
                 MonoBehaviour.print("car2 buyed");
                 // These flags live only in memory. Update reads them each frame to swap Buy for
                 // Next.
                 car2buyed = true;
             }
-            if (CurrentlyActiveCarN0 == 2)
+            if (CurrentlyActiveCarNo == 2)
             {
                 MonoBehaviour.print("car3 buyed");
                 car3buyed = true;
@@ -172,7 +172,7 @@ public class TaxSelectionUI: MonoBehaviour
         {
             PlayerPrefs.SetInt("TotalCoinsEarned", PlayerPrefs.GetInt("TotalCoinsEarned") - amount);
             EarnedCoinsText.text = PlayerPrefs.GetInt("TotalCoinsEarned").ToString();
-            SettingPlayerPrefsOfCars(CurrentlyActiveCarN0);
+            SettingPlayerPrefsOfCars(CurrentlyActiveCarNo);
         }
         
     }
@@ -186,19 +186,19 @@ public class TaxSelectionUI: MonoBehaviour
         // This runs every frame, so button states set elsewhere are redone here from the current
         // car and the bought flags.
         BuyButton.SetActive(true);
-        if (CurrentlyActiveCarN0 == 0)
+        if (CurrentlyActiveCarNo == 0)
         {
             NextButton.SetActive(true);
             BuyButton.SetActive(false);
         }
-        else if(CurrentlyActiveCarN0 == 1&&car2buyed)
+        else if(CurrentlyActiveCarNo == 1&&car2buyed)
         {            
             NextButton.SetActive(true);
             BuyButton.SetActive(false);
         }
-        else if (CurrentlyActiveCarN0 == 2 && car3buyed)
+        else if (CurrentlyActiveCarNo == 2 && car3buyed)
         {
-            car3 = PlayerPrefs.GetInt("carBuyed", CurrentlyActiveCarN0);
+            car3 = PlayerPrefs.GetInt("carBuyed", CurrentlyActiveCarNo);
             if (car3 == 2)
             {
                 NextButton.SetActive(true);
