@@ -74,7 +74,7 @@ public class TaxSelectionUI: MonoBehaviour
                 Taxies[i].SetActive(true);
                 TaxiInfo[i].SetActive(true);
                 CurrentlyActiveCarNo=i;
-                MonoBehaviour.print("CurrentlyActiveCarNo"+CurrentlyActiveCarNo);
+                print("CurrentlyActiveCarNo"+CurrentlyActiveCarNo);
             }
             else
             {
@@ -101,7 +101,7 @@ public class TaxSelectionUI: MonoBehaviour
                 Taxies[i].SetActive(true);
                 TaxiInfo[i].SetActive(true);
                 CurrentlyActiveCarNo=i;
-                MonoBehaviour.print("CurrentlyActiveCarNo"+CurrentlyActiveCarNo);
+                print("CurrentlyActiveCarNo"+CurrentlyActiveCarNo);
             }
             else
             {
@@ -121,7 +121,6 @@ public class TaxSelectionUI: MonoBehaviour
     }
     public void NextButtonOnClick()
     {
-        int PreviousTaxi=PlayerPrefs.GetInt("SelectedTaxiNo");
         // The choice is saved before the scene load so GamePlayController can read it.
         PlayerPrefs.SetInt("SelectedTaxiNo",CurrentlyActiveCarNo);
         AdManager.Instance.ShowAdMobInterstitial();
@@ -142,14 +141,14 @@ public class TaxSelectionUI: MonoBehaviour
             
             if (CurrentlyActiveCarNo == 1)
             {
-                MonoBehaviour.print("car2 buyed");
+                print("car2 buyed");
                 // These flags live only in memory. Update reads them each frame to swap Buy for
                 // Next.
                 car2buyed = true;
             }
             if (CurrentlyActiveCarNo == 2)
             {
-                MonoBehaviour.print("car3 buyed");
+                print("car3 buyed");
                 car3buyed = true;
             }
         }
