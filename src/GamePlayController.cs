@@ -29,8 +29,8 @@ public class GamePlayController : MonoBehaviour
 		for (int i = 0; i < jeeps.Length; i++)
 		{
 			jeeps [i].SetActive (i == PlayerPrefs.GetInt ("SelectedTaxiNo"));
-			if (jeeps [i].gameObject.activeSelf) {
-				Player = jeeps [i].transform.gameObject;
+			if (jeeps [i].activeSelf) {
+				Player = jeeps [i];
 			}
 		}
 		LevelNO = PlayerPrefs.GetInt ("LevelNo");
