@@ -39,7 +39,6 @@ public class AdManager : MonoBehaviour {
 
 		bannerView = new BannerView(adMobBannerId, AdSize.Banner, AdPosition.Top);
 
-		request = new AdRequest.Builder().Build();
 		bannerView.LoadAd (request);
 
 
