@@ -67,14 +67,14 @@ public class AdManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// k indexes Admobeinter and must be within its length. Each call destroys and replaces the
+	/// index must be within Admobeinter's length. Each call destroys and replaces the
 	/// interstitial, so handlers on the old one do not carry over.
 	/// </summary>
-	public void LoadInterstial(int k)
+	public void LoadInterstial(int index)
 	{
 		if (interstitial != null)
 			interstitial.Destroy ();
-		interstitial = new InterstitialAd (Admobeinter[k]);
+		interstitial = new InterstitialAd (Admobeinter[index]);
 		AdRequest request = new AdRequest.Builder ().Build ();
 		interstitial.LoadAd (request);
 	}
